@@ -125,9 +125,9 @@ public class EnemyAi : MonoBehaviour
                 if (fireCounter > fireDelay)
                 {
                     gameObject.GetComponent<AudioSource>().PlayOneShot(Attacksound);
-                    // fillAmount is clamped to 0..1, so from full the bar empties on the 17th
-                    // attack (1 / 0.061 ≈ 16.4).
-                    health.GetComponent<Image>().fillAmount -= 0.061f;
+                    // healthFind shows hitPoints in the bar's fill, clamped to 0..1, so from full
+                    // the bar empties on the 17th attack (1 / 0.061 ≈ 16.4).
+                    health.hitPoints -= 0.061f;
                     Blood.GetComponent<Animation>().Play();
                     fireCounter = 0;
                 }
@@ -138,9 +138,7 @@ public class EnemyAi : MonoBehaviour
 
         else if (BulletHit >= 2 && BulletHit < 6)
         {
-            // Between 3 and 25 units no branch runs, so the agent keeps its last destination and
-            // speed.
-            if (PlayerDistance > 25)
+            if (PlayerDistance > 3)
             {
                 agent.SetDestination(Player.transform.position);
                 gameObject.GetComponent<Animation>().CrossFade("run", 1);
@@ -159,7 +157,7 @@ public class EnemyAi : MonoBehaviour
                 {
                     gameObject.GetComponent<AudioSource>().PlayOneShot(Attacksound);
 
-                    health.GetComponent<Image>().fillAmount -= 0.061f;
+                    health.hitPoints -= 0.061f;
                     Blood.GetComponent<Animation>().Play();
                     fireCounter = 0;
                 }

@@ -351,11 +351,11 @@ public class GameMaster : MonoBehaviour
         AudioSource[] audios = GameObject.FindObjectsOfType<AudioSource>();
         foreach (var item in audios)
         {
-            item.mute = true;
+            item.mute = false;
         }
         Time.timeScale = 1;
         PlayerHealth.transform.position = StartPoint.transform.position;
-        // Returns to gameplay only from the game-over screen. Sources stay muted here, unlike in
+        // Returns to gameplay only from the game-over screen. Sources are unmuted here, as in
         // Resume.
         if (GameOverPanel.activeSelf)
         {

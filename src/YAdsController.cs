@@ -6,6 +6,7 @@ public class YAdsController : MonoBehaviour {
 	public static bool isInsertOpen = true;
 	public static bool isVideoOpen = true;
 	public static bool isBannerOpen = false;
+	public static class InsertAdType { public const int 结算_普通插屏 = 0; }
 	// Use this for initialization
 	void Start() {
 		Debug.Log("yyy YAdsController  " + this.gameObject.name);
