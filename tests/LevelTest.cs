@@ -4,6 +4,8 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -18,13 +20,43 @@ public abstract class LevelTest : IDisposable
     readonly TextWriter console = Console.Out;
     readonly StringWriter log = new StringWriter();
 
+    /// <summary>The switch file that YAdsController's download gets; with none it gets a 404.</summary>
+    protected static string SwitchReply;
+
+    /// <summary>
+    /// Every download goes through a proxy on 127.0.0.1 that the tests run, so none leaves this
+    /// machine; it answers each request with SwitchReply.
+    /// </summary>
+    static LevelTest()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+        Task.Run(() =>
+        {
+            while (true)
+            {
+                using (var client = listener.AcceptTcpClient())
+                {
+                    var stream = client.GetStream();
+                    var request = new StreamReader(stream);
+                    while (!string.IsNullOrEmpty(request.ReadLine()))
+                    {
+                    }
+                    string reply = SwitchReply;
+                    var answer = Encoding.UTF8.GetBytes(reply == null ? "HTTP/1.0 404 Not Found\r\nContent-Length: 0\r\n\r\n" : "HTTP/1.0 200 OK\r\nContent-Length: " + reply.Length + "\r\n\r\n" + reply);
+                    stream.Write(answer, 0, answer.Length);
+                }
+            }
+        });
+    }
+
     protected LevelTest()
     {
         Host.Reset();
         YAdsController.isInsertOpen = true;
         YAdsController.isVideoOpen = true;
-        // The switch download goes to a closed port on this machine unless a test serves it.
-        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ClosedPort());
+        SwitchReply = null;
         Console.SetOut(log);
     }
 
@@ -73,12 +105,4 @@ public abstract class LevelTest : IDisposable
         Find(name).transform.position = new Vector3(0, 0, z);
     }
 
-    protected static int ClosedPort()
-    {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        return port;
-    }
 }
