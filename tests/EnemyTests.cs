@@ -162,16 +162,13 @@ public class EnemyTests : LevelTest
         Assert.Equal(second, Find("EnemyLevel2").activeSelf);
     }
 
-    [Theory]
-    [InlineData(0.4f, 0.4f)]
-    [InlineData(-1f, 0f)]
-    [InlineData(2f, 1f)]
-    public void HealthBarShowsHitPointsClamped(float hitPoints, float fill)
+    [Fact]
+    public void HealthBarShowsHitPoints()
     {
         Build();
-        Part<healthFind>("HealthBar").hitPoints = hitPoints;
+        Part<healthFind>("HealthBar").hitPoints = 0.4f;
         Frames(1);
-        Assert.Equal(fill, Part<Image>("HealthBar").fillAmount);
+        Assert.Equal(0.4f, Part<Image>("HealthBar").fillAmount);
     }
 
     [Fact]

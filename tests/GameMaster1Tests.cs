@@ -1,15 +1,9 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class GameMaster1Tests : LevelTest
 {
-    static bool AllMuted()
-    {
-        return Object.FindObjectsOfType<AudioSource>().All(s => s.mute);
-    }
-
     [Fact]
     public void TimedPlayCountsDownAndPauseShowsTheScore()
     {
@@ -32,13 +26,13 @@ public class GameMaster1Tests : LevelTest
         Frames(1);
         Assert.True(Find("GamePlayPanel").activeSelf);
         Assert.Equal(1, Time.timeScale);
-        Assert.False(AllMuted());
+        Assert.True(NoneMuted());
         Send("GameMaster", "SettingClicked");
         Assert.Equal(0, Time.timeScale);
         Assert.True(AllMuted());
         Send("GameMaster", "SettingBackClicked");
         Assert.Equal(1, Time.timeScale);
-        Assert.False(AllMuted());
+        Assert.True(NoneMuted());
     }
 
     [Theory]

@@ -1,20 +1,9 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class GameMasterTests : LevelTest
 {
-    static bool AllMuted()
-    {
-        return Object.FindObjectsOfType<AudioSource>().All(s => s.mute);
-    }
-
-    static bool NoneMuted()
-    {
-        return Object.FindObjectsOfType<AudioSource>().All(s => !s.mute);
-    }
-
     static void GameOver()
     {
         Part<FPSPlayer>("Player").hitPoints = 3;
@@ -162,8 +151,10 @@ public class GameMasterTests : LevelTest
     {
         Build();
         Part<AudioListener>("Player").enabled = false;
+        Send("GameMaster", "PausedHere");
         Send("GameMaster", "Restart");
         Assert.Equal("Level1", Host.LoadRequested);
+        Assert.Equal(1, Time.timeScale);
         Assert.True(Part<AudioListener>("Player").enabled);
     }
 

@@ -100,6 +100,16 @@ public abstract class LevelTest : IDisposable
         Find(name).SendMessage(method, value);
     }
 
+    protected static bool AllMuted()
+    {
+        return UnityEngine.Object.FindObjectsOfType<AudioSource>().All(s => s.mute);
+    }
+
+    protected static bool NoneMuted()
+    {
+        return UnityEngine.Object.FindObjectsOfType<AudioSource>().All(s => !s.mute);
+    }
+
     protected static void Move(string name, float z)
     {
         Find(name).transform.position = new Vector3(0, 0, z);
