@@ -22,17 +22,7 @@ public class GameMaster1Tests : LevelTest
         Assert.True(AllMuted());
         Assert.Equal("20", Part<Text>("ScoreText").text);
 
-        Send("GameMaster", "Resume");
-        Frames(1);
-        Assert.True(Find("GamePlayPanel").activeSelf);
-        Assert.Equal(1, Time.timeScale);
-        Assert.True(NoneMuted());
-        Send("GameMaster", "SettingClicked");
-        Assert.Equal(0, Time.timeScale);
-        Assert.True(AllMuted());
-        Send("GameMaster", "SettingBackClicked");
-        Assert.Equal(1, Time.timeScale);
-        Assert.True(NoneMuted());
+        ResumeThenSettings();
     }
 
     [Theory]

@@ -80,18 +80,7 @@ public class GameMasterTests : LevelTest
         Assert.Equal(0, Time.timeScale);
         Assert.True(AllMuted());
 
-        Send("GameMaster", "Resume");
-        Frames(1);
-        Assert.True(Find("GamePlayPanel").activeSelf);
-        Assert.Equal(1, Time.timeScale);
-        Assert.True(NoneMuted());
-
-        Send("GameMaster", "SettingClicked");
-        Assert.Equal(0, Time.timeScale);
-        Assert.True(AllMuted());
-        Send("GameMaster", "SettingBackClicked");
-        Assert.Equal(1, Time.timeScale);
-        Assert.True(NoneMuted());
+        ResumeThenSettings();
     }
 
     [Fact]

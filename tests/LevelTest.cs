@@ -110,6 +110,22 @@ public abstract class LevelTest : IDisposable
         return UnityEngine.Object.FindObjectsOfType<AudioSource>().All(s => !s.mute);
     }
 
+    /// <summary>Resume from pause plays on with sound; SettingClicked freezes and mutes, SettingBackClicked undoes both.</summary>
+    protected static void ResumeThenSettings()
+    {
+        Send("GameMaster", "Resume");
+        Frames(1);
+        Assert.True(Find("GamePlayPanel").activeSelf);
+        Assert.Equal(1, Time.timeScale);
+        Assert.True(NoneMuted());
+        Send("GameMaster", "SettingClicked");
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(AllMuted());
+        Send("GameMaster", "SettingBackClicked");
+        Assert.Equal(1, Time.timeScale);
+        Assert.True(NoneMuted());
+    }
+
     protected static void Move(string name, float z)
     {
         Find(name).transform.position = new Vector3(0, 0, z);
