@@ -132,7 +132,8 @@ public class GameMaster : MonoBehaviour
                 GameOverPanel.gameObject.SetActive(true);
                 LevelCompletPanel.gameObject.SetActive(false);
                 // GameOverBool and LevelCompletBool are cleared before leaving the scene, so a
-                // pending load is not run with a frozen timeScale.
+                // pending load is not run with a frozen timeScale, and GameOverBool by the
+                // continue, so time runs on this screen.
                 if (GameOverBool)
                 {
                     Time.timeScale = 0;
@@ -187,11 +188,12 @@ public class GameMaster : MonoBehaviour
 
 
     /// <summary>
-    /// Unfreezes time without changing PanelName. On the game-over screen, low health still forces
-    /// the panel back.
+    /// Unfreezes time without changing PanelName, and clears GameOverBool so the game-over screen
+    /// that low health still forces does not freeze it again; GameOverResume sets it back.
     /// </summary>
     public void ClickHereToContinue()   // This method will call when the player click on Game Over Panel
     {
+        GameOverBool = false;
         Time.timeScale = 1;
     }
 
@@ -354,6 +356,7 @@ public class GameMaster : MonoBehaviour
             item.mute = false;
         }
         Time.timeScale = 1;
+        GameOverBool = true;
         PlayerHealth.transform.position = StartPoint.transform.position;
         // Returns to gameplay only from the game-over screen. Sources are unmuted here, as in
         // Resume.

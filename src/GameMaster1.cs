@@ -78,7 +78,7 @@ public class GameMaster1 : MonoBehaviour
                     // Example: 125.4 seconds left shows as "02:05". Nothing stops the count at
                     // zero, so it can go negative.
                     float minutes = Mathf.Floor(TimeLeft / 60);
-                    float seconds = TimeLeft % 60;
+                    float seconds = Mathf.Floor(TimeLeft % 60);
 
                     TimerTex.text = string.Format("{0:00}:{1:00}", minutes, seconds);
 

@@ -86,7 +86,7 @@ public class YAdsController : MonoBehaviour {
 			{
 				isInsertOpen=false;
 			}
-			if (allData[1] == "2")//视频
+			if (allData.Length > 1 && allData[1] == "2")//视频
 			{
 				isVideoOpen=false;
 			}
@@ -111,5 +111,6 @@ public class YAdsController : MonoBehaviour {
 		AndroidJavaClass mandroidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = mandroidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
 		currentActivity.Call("closeBannerAD");
+		isBannerOpen = false;
 	}
 }

@@ -30,8 +30,7 @@ public class footsound : MonoBehaviour {
     {
         yield return new WaitForSeconds(move.footStep);
         Debug.Log("foot");
-        // Int Random.Range excludes the max, so index 0 is never picked.
-        int n = Random.Range(1, footaudio.Length);
+        int n = Random.Range(0, footaudio.Length);
         m_AudioSource.clip = footaudio[n];
         m_AudioSource.PlayOneShot(m_AudioSource.clip);
         togle = true;

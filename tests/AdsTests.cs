@@ -45,12 +45,13 @@ public class AdsTests : LevelTest
         YAdsController.showBannerAD("top");
         YAdsController.showBannerAD("top");
         YAdsController.closeBannerAD();
+        YAdsController.showBannerAD("top");
         YAdsController.ShowToast("hi");
         YAdsController.Exit();
 
         Assert.Equal(1, Count("currentActivity.showInteractionAD(0, i)"));
         Assert.Equal(1, Count("currentActivity.showRewardVideo(1, v)"));
-        Assert.Equal(1, Count("currentActivity.showBannerAD(top)"));
+        Assert.Equal(2, Count("currentActivity.showBannerAD(top)"));
         Assert.Equal(1, Count("BannerIsOpen"));
         Assert.Equal(1, Count("currentActivity.closeBannerAD()"));
         Assert.Equal(1, Count("currentActivity.ShowToast(hi)"));
@@ -59,7 +60,7 @@ public class AdsTests : LevelTest
         Build();
         Frames(1);
         YAdsController.showBannerAD("top");
-        Assert.Equal(2, Count("currentActivity.showBannerAD(top)"));
+        Assert.Equal(3, Count("currentActivity.showBannerAD(top)"));
     }
 
     [Theory]

@@ -206,10 +206,11 @@ public class EnemyTests : LevelTest
     {
         Build();
         Part<MoveBehaviour>("Player").speed = speed;
+        Part<footsound>("Player").footaudio = new[] { new AudioClip { name = "Step0" } };
         Frames(180);
         Assert.Equal(steps, Count("foot\n"));
         Assert.Equal(steps > 0, Part<AudioSource>("Player").isPlaying);
-        Assert.NotEqual("Step0", Part<AudioSource>("Player").clip?.name);
+        Assert.Equal(steps > 0 ? "Step0" : null, Part<AudioSource>("Player").clip?.name);
     }
 
     [Fact]

@@ -102,6 +102,7 @@ public class GameMasterTests : LevelTest
         Send("GameMaster", "ClickHereToContinue");
         Frames(1);
         Assert.True(Find("GameOverPanel").activeSelf);
+        Assert.Equal(1, Time.timeScale);
 
         Send("GameMaster", "GameOverResume");
         Frames(1);
@@ -110,6 +111,8 @@ public class GameMasterTests : LevelTest
         Assert.Equal(1, Time.timeScale);
         Assert.True(Find("GamePlayPanel").activeSelf);
         Assert.True(NoneMuted());
+        GameOver();
+        Assert.Equal(0, Time.timeScale);
     }
 
     [Fact]
