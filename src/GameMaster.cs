@@ -29,15 +29,6 @@ public class GameMaster : MonoBehaviour
     private bool GameOverBool = true;
     private int addwight = 180;
     private int usernum;
-    /// <summary>
-    /// Field initializers already set these to true. Awake sets the two flags again in any case.
-    /// </summary>
-    public GameMaster()
-    {
-        IsOver = true;
-        LevelCompletBool = true;
-        GameOverBool = true;
-    }
     void Awake()
     {
         if (!PlayerHealth)
