@@ -82,9 +82,8 @@ public class GameMaster : MonoBehaviour
         }
         
         health = PlayerHealth.hitPoints;
-        float T = PlayerHealth.hitPoints;
-        healthimage.fillAmount = T / 100f;
-        HealthText.text = Mathf.Floor(T).ToString();
+        healthimage.fillAmount = health / 100f;
+        HealthText.text = Mathf.Floor(health).ToString();
 
 
         // Anything below 5.1 counts as dead, not just 0. This state is forced every frame, so any
