@@ -61,13 +61,13 @@ public class GameMaster : MonoBehaviour
         AdsManager.Instance.ShowApplovinBannerAtTop();
         ActiveGo();
         
-        timedic.Clear();
+        adPeriodsShown.Clear();
     }
     bool IsOver = true;
     float cooltime=180f;
     float myruntime;
 
-    List<int> timedic = new List<int>();
+    List<int> adPeriodsShown = new List<int>();
     void Update()
     {
         myruntime += Time.deltaTime;
@@ -75,9 +75,9 @@ public class GameMaster : MonoBehaviour
         // at 180.4s the remainder casts to 0 and 180.4/180 casts to 1. Index 1 is recorded so the
         // many frames inside that same second do not show the ad again. Near the start, the
         // remainder is 0 only when myruntime is under 1, which the first check excludes.
-        if (myruntime >= 1 && (int)(myruntime % cooltime) == 0 && !timedic.Contains((int)(myruntime / cooltime)))
+        if (myruntime >= 1 && (int)(myruntime % cooltime) == 0 && !adPeriodsShown.Contains((int)(myruntime / cooltime)))
         {
-            timedic.Add((int)(myruntime / cooltime));
+            adPeriodsShown.Add((int)(myruntime / cooltime));
             YAdsController.ShowInsert(YAdsController.InsertAdType.结算_普通插屏, "插屏_游戏结算");
         }
         
