@@ -221,9 +221,9 @@ public class GameMaster1 : MonoBehaviour
 
         // Restart and MenuBack turn AudioListeners back on, but sources muted here are not unmuted
         // before the scene reloads.
-        AudioListener[] allAudioSources = FindObjectsOfType (typeof(AudioListener)) as AudioListener[];
-            foreach (AudioListener audios in allAudioSources) {
-                audios.enabled = true;
+        AudioListener[] allAudioListeners = FindObjectsOfType (typeof(AudioListener)) as AudioListener[];
+            foreach (AudioListener listener in allAudioListeners) {
+                listener.enabled = true;
             }
 
         Time.timeScale = 1;
@@ -233,9 +233,9 @@ public class GameMaster1 : MonoBehaviour
     public void MenuBack()
     {
 
-        AudioListener[] allAudioSources = FindObjectsOfType (typeof(AudioListener)) as AudioListener[];
-            foreach (AudioListener audios in allAudioSources) {
-                audios.enabled = true;
+        AudioListener[] allAudioListeners = FindObjectsOfType (typeof(AudioListener)) as AudioListener[];
+            foreach (AudioListener listener in allAudioListeners) {
+                listener.enabled = true;
             }
 
         Time.timeScale = 1;
